@@ -240,6 +240,7 @@ internal sealed class _SmallBasicProgram
 		{
 			entfl = 1;
 			oldstr = Field(cf, 3);
+			oldcl = 0;
 			SetField(cf, 4, 0);
 			calc();
 			calc();
