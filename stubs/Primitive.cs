@@ -64,7 +64,7 @@ namespace Microsoft.SmallBasic.Library
 
 		private bool IsNumber(out decimal number) => decimal.TryParse(ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out number);
 
-		private static Primitive Of(bool value) => value ? "True" : "False";
+		internal static Primitive Of(bool value) => value ? "True" : "False";
 
 		private static Primitive Of(decimal number) => new Primitive(number.ToString(CultureInfo.InvariantCulture));
 

@@ -100,7 +100,7 @@ namespace Microsoft.SmallBasic.Library
 
 		public static Primitive Append(Primitive text1, Primitive text2) => text1.ToString() + text2.ToString();
 
-		public static Primitive IsSubText(Primitive text, Primitive subText) => text.ToString().Contains(subText.ToString()) ? "True" : "False";
+		public static Primitive IsSubText(Primitive text, Primitive subText) => Primitive.Of(text.ToString().Contains(subText.ToString()));
 	}
 
 	public static class Math
