@@ -1,9 +1,6 @@
 using Microsoft.SmallBasic.Library;
 using Microsoft.SmallBasic.Library.Internal;
 
-/// <summary>
-/// Represents the _SmallBasicProgram class.
-/// </summary>
 internal sealed class _SmallBasicProgram
 {
 	private static Microsoft.SmallBasic.Library.Primitive dn;
@@ -554,8 +551,5 @@ internal sealed class _SmallBasicProgram
 			TextWindow.CursorLeft = Field(cf, 1) + 21;
 			return;
 		}
-	}
-	public _SmallBasicProgram()
-	{
 	}
 }
