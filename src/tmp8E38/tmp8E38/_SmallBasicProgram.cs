@@ -3,23 +3,23 @@ using Microsoft.SmallBasic.Library.Internal;
 
 internal sealed class _SmallBasicProgram
 {
-	private static Microsoft.SmallBasic.Library.Primitive dn;
-	private static Microsoft.SmallBasic.Library.Primitive ni;
-	private static Microsoft.SmallBasic.Library.Primitive k;
-	private static Microsoft.SmallBasic.Library.Primitive dk;
-	private static Microsoft.SmallBasic.Library.Primitive fd;
-	private static Microsoft.SmallBasic.Library.Primitive cf;
-	private static Microsoft.SmallBasic.Library.Primitive ij;
-	private static Microsoft.SmallBasic.Library.Primitive str;
-	private static Microsoft.SmallBasic.Library.Primitive entfl;
-	private static Microsoft.SmallBasic.Library.Primitive oldstr;
-	private static Microsoft.SmallBasic.Library.Primitive oldcl;
-	private static Microsoft.SmallBasic.Library.Primitive i;
-	private static Microsoft.SmallBasic.Library.Primitive bln;
-	private static Microsoft.SmallBasic.Library.Primitive f1;
-	private static Microsoft.SmallBasic.Library.Primitive f2;
-	private static Microsoft.SmallBasic.Library.Primitive j;
-	private static Microsoft.SmallBasic.Library.Primitive y;
+	private static Primitive dn;
+	private static Primitive ni;
+	private static Primitive k;
+	private static Primitive dk;
+	private static Primitive fd;
+	private static Primitive cf;
+	private static Primitive ij;
+	private static Primitive str;
+	private static Primitive entfl;
+	private static Primitive oldstr;
+	private static Primitive oldcl;
+	private static Primitive i;
+	private static Primitive bln;
+	private static Primitive f1;
+	private static Primitive f2;
+	private static Primitive j;
+	private static Primitive y;
 
 	private static Primitive Field(Primitive index, Primitive part)
 	{
