@@ -223,7 +223,6 @@ internal sealed class _SmallBasicProgram
 			entfl = 0;
 			SetField(cf, 4, 8);
 			writef();
-			return;
 		}
 		else if (Primitive.ConvertToBoolean(k == (Primitive)"Delete"))
 		{
@@ -231,7 +230,6 @@ internal sealed class _SmallBasicProgram
 			SetField(cf, 3, "");
 			SetField(cf, 4, 8);
 			writef();
-			return;
 		}
 		else if (Primitive.ConvertToBoolean(k == (Primitive)"Return"))
 		{
@@ -241,7 +239,6 @@ internal sealed class _SmallBasicProgram
 			SetField(cf, 4, 0);
 			calc();
 			calc();
-			return;
 		}
 		else if (Primitive.ConvertToBoolean(k == (Primitive)"Up"))
 		{
@@ -266,12 +263,10 @@ internal sealed class _SmallBasicProgram
 			if (Primitive.ConvertToBoolean(Text.GetLength(Field(cf, 3)) > 21))
 			{
 				TextWindow.CursorLeft = Field(cf, 1) + 21;
-				return;
 			}
 			else
 			{
 				TextWindow.CursorLeft = Field(cf, 1) + Text.GetLength(Field(cf, 3));
-				return;
 			}
 		}
 		else if (Primitive.ConvertToBoolean(k == (Primitive)"Down"))
@@ -297,12 +292,10 @@ internal sealed class _SmallBasicProgram
 			if (Primitive.ConvertToBoolean(Text.GetLength(Field(cf, 3)) > 21))
 			{
 				TextWindow.CursorLeft = Field(cf, 1) + 21;
-				return;
 			}
 			else
 			{
 				TextWindow.CursorLeft = Field(cf, 1) + Text.GetLength(Field(cf, 3));
-				return;
 			}
 		}
 		else if (Primitive.ConvertToBoolean(k == (Primitive)"Back"))
@@ -311,7 +304,6 @@ internal sealed class _SmallBasicProgram
 			SetField(cf, 3, Text.GetSubText(Field(cf, 3), 1, Text.GetLength(Field(cf, 3)) - 1));
 			SetField(cf, 4, 8);
 			writef();
-			return;
 		}
 		else
 		{
@@ -329,7 +321,6 @@ internal sealed class _SmallBasicProgram
 				Program.Delay(100);
 			}
 			Program.End();
-			return;
 		}
 	}
 	internal static void calc()
@@ -544,12 +535,10 @@ internal sealed class _SmallBasicProgram
 		if (Primitive.ConvertToBoolean(Text.GetLength(Field(cf, 3)) < 21))
 		{
 			TextWindow.CursorLeft = Field(cf, 1) + Text.GetLength(Field(cf, 3));
-			return;
 		}
 		else
 		{
 			TextWindow.CursorLeft = Field(cf, 1) + 21;
-			return;
 		}
 	}
 }
